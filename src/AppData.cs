@@ -36,19 +36,19 @@ namespace main
             MeshManager meshManager = g.GetMeshManager();
             for (int i = 0; i < size; i++)
             {
-                int[] data_Renamed = vec[i];
-                int type = data_Renamed[0];
+                int[] data = vec[i];
+                int type = data[0];
                 if (!BitUtil.Check(typeBits, 1 << type))
                     continue;
-                if (data_Renamed[9] != 255 && paddingRender != false)
+                if (data[9] != 255 && paddingRender != false)
                 {
                     continue;
                 }
-                if (data_Renamed[9] != 255)
+                if (data[9] != 255)
                 {
-                    if (data_Renamed[9] >= 1000)
+                    if (data[9] >= 1000)
                     {
-                        int ratio = Clamp(data_Renamed[9] - 1000, 0, 255);
+                        int ratio = Clamp(data[9] - 1000, 0, 255);
                         g.SetRenderMode(1, ratio, 255 - ratio);
                     }
                     else
@@ -59,26 +59,26 @@ namespace main
                             case 14:
                             case 23:
                             case 15:
-                                g.SetRenderMode(1, data_Renamed[9], 255 - data_Renamed[9]);
+                                g.SetRenderMode(1, data[9], 255 - data[9]);
                                 break;
                             
                             default:
-                                g.SetRenderMode(0, data_Renamed[9], 0);
+                                g.SetRenderMode(0, data[9], 0);
                                 break;
                             
                         }
                     }
                 }
-                meshManager.SetDepth(data_Renamed[2], false);
+                meshManager.SetDepth(data[2], false);
                 switch (type)
                 {
                 
                     case 0:
-                        DrawFukidashi(g, data_Renamed[5], data_Renamed[6], data_Renamed[4], data_Renamed[8]);
+                        DrawFukidashi(g, data[5], data[6], data[4], data[8]);
                         break;
                     
                     case 1:
-                        human = (Human) allHumans_.elementData[data_Renamed[1]];
+                        human = (Human) allHumans_.elementData[data[1]];
                         if (human.hideCount_ > 0)
                         {
                             continue;
@@ -93,70 +93,70 @@ namespace main
                             if (disRate < 255)
                             {
                                 g.PushRenderMode(1, disRate, 255 - disRate);
-                                DrawHuman(g, data_Renamed[5], data_Renamed[6], data_Renamed[3], data_Renamed[4], human);
+                                DrawHuman(g, data[5], data[6], data[3], data[4], human);
                                 g.PopRenderMode();
                             }
                             else
                             {
-                                DrawHuman(g, data_Renamed[5], data_Renamed[6], data_Renamed[3], data_Renamed[4], human);
+                                DrawHuman(g, data[5], data[6], data[3], data[4], human);
                             }
                         }
                         else
                         {
-                            DrawHuman(g, data_Renamed[5], data_Renamed[6], data_Renamed[3], data_Renamed[4], human);
+                            DrawHuman(g, data[5], data[6], data[3], data[4], human);
                         }
                         break;
                     
                     case 2:
-                        ResourceManager res_Renamed = resChip_[data_Renamed[3] / 1000];
-                        if (data_Renamed[1] == -1)
+                        ResourceManager res = resChip_[data[3] / 1000];
+                        if (data[1] == -1)
                         {
-                            Seb chipSeb = res_Renamed.seb[data_Renamed[3] % 1000];
-                            if (data_Renamed[8] == -1)
+                            Seb chipSeb = res.seb[data[3] % 1000];
+                            if (data[8] == -1)
                             {
-                                chipSeb.DrawFrame(g, data_Renamed[5], data_Renamed[6], res_Renamed.img, data_Renamed[4]);
+                                chipSeb.DrawFrame(g, data[5], data[6], res.img, data[4]);
                             }
                             else
                             {
-                                int layerLower = data_Renamed[8] >> 16;
-                                int layerUpper = data_Renamed[8] & 65535;
+                                int layerLower = data[8] >> 16;
+                                int layerUpper = data[8] & 65535;
                                 for (int l = layerLower; l < layerUpper; l++)
                                 {
-                                    chipSeb.DrawFrame(g, data_Renamed[5], data_Renamed[6], res_Renamed.img, data_Renamed[4], l);
+                                    chipSeb.DrawFrame(g, data[5], data[6], res.img, data[4], l);
                                 }
                             }
                         }
                         else
                         {
-                            int rotate = data_Renamed[1] / 10000;
-                            int i_Renamed = data_Renamed[1] % 10000 % 100;
-                            int j = data_Renamed[1] % 10000 / 100;
+                            int rotate = data[1] / 10000;
+                            int column = data[1] % 10000 % 100;
+                            int row = data[1] % 10000 / 100;
                             bool clip = false;
                             if (clip)
                             {
-                                g.SetImageClip(0f, 0f, 240f, data_Renamed[6] + 15);
+                                g.SetImageClip(0f, 0f, 240f, data[6] + 15);
                             }
-                            game.MapChip mc = map_.mapchips_[j][i_Renamed];
-                            data.ChipModel model = chipModels_[rotate];
-                            Seb chipSeb = res_Renamed.seb[data_Renamed[3] % 1000];
-                            if (data_Renamed[8] == -1)
+                            game.MapChip mc = map_.mapchips_[row][column];
+                            ChipModel model = chipModels_[rotate];
+                            Seb chipSeb = res.seb[data[3] % 1000];
+                            if (data[8] == -1)
                             {
                                 if (zlist == 1 || zlist == 2 || highQuality)
                                 {
-                                    chipSeb.DrawFrame(g, data_Renamed[5], data_Renamed[6], res_Renamed.img, data_Renamed[4]);
+                                    chipSeb.DrawFrame(g, data[5], data[6], res.img, data[4]);
                                 }
                                 else
                                 {
-                                    chipSeb.DrawFrame(g, data_Renamed[5], data_Renamed[6], res_Renamed.img, data_Renamed[4]);
+                                    chipSeb.DrawFrame(g, data[5], data[6], res.img, data[4]);
                                 }
                             }
                             else
                             {
-                                int layerLower = data_Renamed[8] >> 16;
-                                int layerUpper = data_Renamed[8] & 65535;
+                                int layerLower = data[8] >> 16;
+                                int layerUpper = data[8] & 65535;
                                 for (int l = layerLower; l < layerUpper; l++)
                                 {
-                                    chipSeb.DrawFrame(g, data_Renamed[5], data_Renamed[6], res_Renamed.img, data_Renamed[4], l);
+                                    chipSeb.DrawFrame(g, data[5], data[6], res.img, data[4], l);
                                 }
                             }
                             g.ClearImageClip();
@@ -164,32 +164,32 @@ namespace main
                         break;
                     
                     case 4:
-                        resCom_.seb[data_Renamed[3]].DrawFrame(g, data_Renamed[5], data_Renamed[6], resCom_.img, data_Renamed[4], data_Renamed[8]);
+                        resCom_.seb[data[3]].DrawFrame(g, data[5], data[6], resCom_.img, data[4], data[8]);
                         break;
                     
                     case 3:
-                        resGame_.seb[data_Renamed[3]].DrawFrame(g, data_Renamed[5], data_Renamed[6], resGame_.img, data_Renamed[4], data_Renamed[8]);
+                        resGame_.seb[data[3]].DrawFrame(g, data[5], data[6], resGame_.img, data[4], data[8]);
                         break;
                     
                     case 5:
-                        if (data_Renamed[9] != 255)
+                        if (data[9] != 255)
                         {
-                            g.PushRenderMode(0, data_Renamed[9], 255 - data_Renamed[9]);
+                            g.PushRenderMode(0, data[9], 255 - data[9]);
                         }
-                        resChip_[data_Renamed[3] / 1000].seb[data_Renamed[3] % 1000].DrawFrame(g, data_Renamed[5], data_Renamed[6], resChip_[data_Renamed[3] / 1000].img, data_Renamed[4], data_Renamed[8]);
-                        if (data_Renamed[9] != 255)
+                        resChip_[data[3] / 1000].seb[data[3] % 1000].DrawFrame(g, data[5], data[6], resChip_[data[3] / 1000].img, data[4], data[8]);
+                        if (data[9] != 255)
                         {
                             g.PopRenderMode();
                         }
                         break;
                     
                     case 6:
-                        resGame_.DrawSeb(g, data_Renamed[5], data_Renamed[6], 32, 0);
-                        DrawSeb(g, data_Renamed[5], data_Renamed[6], resGame_.seb[32], resGame_.img, 1, data_Renamed[4] * 10, 1000);
+                        resGame_.DrawSeb(g, data[5], data[6], 32, 0);
+                        DrawSeb(g, data[5], data[6], resGame_.seb[32], resGame_.img, 1, data[4] * 10, 1000);
                         break;
                     
                     case 7:
-                        int[][] cures = resGame_.seb[31].GetSprites(data_Renamed[4]);
+                        int[][] cures = resGame_.seb[31].GetSprites(data[4]);
                         foreach (int[] sp in cures)
                         {
                             if (sp[1] < 0)
@@ -197,93 +197,93 @@ namespace main
                                 continue;
                             }
                             int no = sp[1] + save_.ints[23] / 12 % 2;
-                            g.DrawImage(resGame_.img[no], data_Renamed[5]+sp[6], data_Renamed[6]+sp[7], sp[2], sp[3], sp[4], sp[5]);
+                            g.DrawImage(resGame_.img[no], data[5]+sp[6], data[6]+sp[7], sp[2], sp[3], sp[4], sp[5]);
                         }
                         break;
                     
                     case 8:
                         int first = 0;
-                        int last = resGadget_.seb[data_Renamed[3]].GetLayersNum() - 1;
-                        if (data_Renamed[8] != -1)
+                        int last = resGadget_.seb[data[3]].GetLayersNum() - 1;
+                        if (data[8] != -1)
                         {
-                            first = data_Renamed[8] & 65535;
-                            last = data_Renamed[8] >> 16 & 65535;
+                            first = data[8] & 65535;
+                            last = data[8] >> 16 & 65535;
                         }
                         for (int l = first; l <= last; l++)
                         {
-                            resGadget_.DrawSeb(g, data_Renamed[5], data_Renamed[6], data_Renamed[3], data_Renamed[4], l);
+                            resGadget_.DrawSeb(g, data[5], data[6], data[3], data[4], l);
                         }
                         break;
                     
                     case 9:
-                        int slopeIndex = data_Renamed[3];
+                        int slopeIndex = data[3];
                         int slopeOffset = 15;
                         if (slopeIndex == -1)
                         {
                             slopeOffset = 0;
                         }
                         int[] slope = Map.SLOPE_ALTITUDE[ClampMin(slopeIndex, 0)];
-                        int x_Renamed = data_Renamed[5];
-                        int y_Renamed = data_Renamed[6];
+                        int x = data[5];
+                        int y = data[6];
                         int w = 30;
                         int h = 15;
-                        int type_Renamed = data_Renamed[4];
-                        g.SetColor(data_Renamed[7]);
-                        if (data_Renamed[9] != 255)
+                        int edges = data[4];
+                        g.SetColor(data[7]);
+                        if (data[9] != 255)
                         {
-                            g.PushRenderMode(1, data_Renamed[9], 255 - data_Renamed[9]);
+                            g.PushRenderMode(1, data[9], 255 - data[9]);
                         }
-                        if ((type_Renamed & 1) != 0)
+                        if ((edges & 1) != 0)
                         {
-                            g.DrawLine(x_Renamed + w, y_Renamed - slope[0] * slopeOffset, x_Renamed + w * 2, y_Renamed + h - slope[1] * slopeOffset, 1);
+                            g.DrawLine(x + w, y - slope[0] * slopeOffset, x + w * 2, y + h - slope[1] * slopeOffset, 1);
                         }
-                        if ((type_Renamed & 2) != 0)
+                        if ((edges & 2) != 0)
                         {
-                            g.DrawLine(x_Renamed + w * 2, y_Renamed + h - slope[1] * slopeOffset, x_Renamed + w, y_Renamed + h * 2 - slope[2] * slopeOffset, 1);
+                            g.DrawLine(x + w * 2, y + h - slope[1] * slopeOffset, x + w, y + h * 2 - slope[2] * slopeOffset, 1);
                         }
-                        if ((type_Renamed & 4) != 0)
+                        if ((edges & 4) != 0)
                         {
-                            g.DrawLine(x_Renamed + w, y_Renamed + h * 2 - slope[2] * slopeOffset, x_Renamed, y_Renamed + h - slope[3] * slopeOffset, 1);
+                            g.DrawLine(x + w, y + h * 2 - slope[2] * slopeOffset, x, y + h - slope[3] * slopeOffset, 1);
                         }
-                        if ((type_Renamed & 8) != 0)
+                        if ((edges & 8) != 0)
                         {
-                            g.DrawLine(x_Renamed, y_Renamed + h - slope[3] * slopeOffset, x_Renamed + w, y_Renamed - slope[0] * slopeOffset, 1);
+                            g.DrawLine(x, y + h - slope[3] * slopeOffset, x + w, y - slope[0] * slopeOffset, 1);
                         }
-                        if (data_Renamed[9] != 255)
+                        if (data[9] != 255)
                         {
                             g.PopRenderMode();
                         }
                         break;
                     
                     case 10:
-                        resEquipAction_[0].seb[data_Renamed[3]].DrawFrame(g, data_Renamed[5], data_Renamed[6], resEquipAction_[0].img, data_Renamed[4], data_Renamed[8]);
+                        resEquipAction_[0].seb[data[3]].DrawFrame(g, data[5], data[6], resEquipAction_[0].img, data[4], data[8]);
                         break;
                     
                     case 11:
                         battle.Fighter fighter = null;
-                        if (data_Renamed[1] < 1000)
+                        if (data[1] < 1000)
                         {
-                            fighter = (battle.Fighter) frmAction_.allFighters_.elementData[data_Renamed[1]];
+                            fighter = (battle.Fighter) frmAction_.allFighters_.elementData[data[1]];
                         }
-                        else if (data_Renamed[1] < 2000)
+                        else if (data[1] < 2000)
                         {
-                            fighter = (battle.Fighter) frmAction_.pop_.elementData[data_Renamed[1] % 1000];
+                            fighter = (battle.Fighter) frmAction_.pop_.elementData[data[1] % 1000];
                         }
-                        else if (data_Renamed[1] >= 3000)
+                        else if (data[1] >= 3000)
                         {
-                            fighter = (battle.Fighter) viewFighters2_.elementData[data_Renamed[1] % 1000];
+                            fighter = (battle.Fighter) viewFighters2_.elementData[data[1] % 1000];
                         }
                         else if (viewFighters_ != null)
                         {
-                            fighter = (battle.Fighter) viewFighters_.elementData[data_Renamed[1] % 1000];
+                            fighter = (battle.Fighter) viewFighters_.elementData[data[1] % 1000];
                         }
-                        DrawHuman(g, data_Renamed[5], data_Renamed[6], data_Renamed[3], data_Renamed[4], fighter);
+                        DrawHuman(g, data[5], data[6], data[3], data[4], fighter);
                         break;
                     
                     case 12:
                         try
                         {
-                            resBody_.DrawSeb(g, data_Renamed[5], data_Renamed[6], data_Renamed[3], data_Renamed[4]);
+                            resBody_.DrawSeb(g, data[5], data[6], data[3], data[4]);
                         }
                         catch (System.Exception)
                         {
@@ -291,90 +291,90 @@ namespace main
                         break;
                     
                     case 13:
-                        resBattle_.seb[data_Renamed[3]].DrawFrame(g, data_Renamed[5], data_Renamed[6], resBattle_.img, data_Renamed[4], data_Renamed[8]);
+                        resBattle_.seb[data[3]].DrawFrame(g, data[5], data[6], resBattle_.img, data[4], data[8]);
                         break;
                     
                     case 14:
-                        DrawNumImage(g, data_Renamed[3], data_Renamed[4], data_Renamed[5], data_Renamed[6], 0, 2);
+                        DrawNumImage(g, data[3], data[4], data[5], data[6], 0, 2);
                         break;
                     
                     case 15:
-                        int[][] sebDatas = resFlight_.seb[data_Renamed[3]].GetSprites(data_Renamed[4]);
+                        int[][] sebDatas = resFlight_.seb[data[3]].GetSprites(data[4]);
                         for (int l = 0; l < sebDatas.Length; l++)
                         {
-                            DrawSebImage(g, data_Renamed[5], data_Renamed[6], sebDatas[l], resFlight_.img[data_Renamed[8]]);
+                            DrawSebImage(g, data[5], data[6], sebDatas[l], resFlight_.img[data[8]]);
                         }
                         break;
                     
                     case 16:
-                        g.ClipRect((data_Renamed[8] >> 16) & 65535, 0, data_Renamed[8] & 65535, 1024, true);
-                        resGame_.seb[data_Renamed[3]].DrawFrame(g, data_Renamed[5], data_Renamed[6], resGame_.img, data_Renamed[4], -1);
+                        g.ClipRect((data[8] >> 16) & 65535, 0, data[8] & 65535, 1024, true);
+                        resGame_.seb[data[3]].DrawFrame(g, data[5], data[6], resGame_.img, data[4], -1);
                         g.PopClip();
                         break;
                     
                     case 17:
-                        resStgObj_.DrawSeb(g, data_Renamed[5], data_Renamed[6], data_Renamed[3], data_Renamed[4]);
+                        resStgObj_.DrawSeb(g, data[5], data[6], data[3], data[4]);
                         break;
                     
                     case 18:
                         int[] rect = null;
-                        rect = BitUtil.Split(data_Renamed[5]);
+                        rect = BitUtil.Split(data[5]);
                         int x1 = rect[0];
                         int w1 = rect[1];
-                        rect = BitUtil.Split(data_Renamed[6]);
+                        rect = BitUtil.Split(data[6]);
                         int y1 = rect[0];
                         int h1 = rect[1];
-                        g.SetColor(data_Renamed[3]);
-                        if (data_Renamed[4] == 0)
+                        g.SetColor(data[3]);
+                        if (data[4] == 0)
                         {
                             g.FillRect(x1, y1, w1, h1);
                         }
-                        else if (data_Renamed[4] > 0)
+                        else if (data[4] > 0)
                         {
                             g.FillTriangle(x1, y1 + h1, x1 + w1, y1, x1 + w1, y1 + h1);
                         }
-                        else if (data_Renamed[4] < 0)
+                        else if (data[4] < 0)
                         {
                             g.FillTriangle(x1, y1, x1 + w1, y1 + h1, x1, y1 + h1);
                         }
                         break;
                     
                     case 19:
-                        DrawLight(g, data_Renamed[5], data_Renamed[6], data_Renamed[3], data_Renamed[4], data_Renamed[8]);
+                        DrawLight(g, data[5], data[6], data[3], data[4], data[8]);
                         break;
                     
                     case 20:
-                        resWorld_.DrawSeb(g, data_Renamed[5], data_Renamed[6], data_Renamed[3], data_Renamed[4]);
+                        resWorld_.DrawSeb(g, data[5], data[6], data[3], data[4]);
                         break;
                     
                     case 21:
-                        DrawResident(g, data_Renamed[5], data_Renamed[6], data_Renamed[3], data_Renamed[4], data_Renamed[8]);
+                        DrawResident(g, data[5], data[6], data[3], data[4], data[8]);
                         break;
                     
                     case 22:
-                        DrawHuman(g, data_Renamed[5], data_Renamed[6], data_Renamed[3], data_Renamed[4], data_Renamed[8]);
+                        DrawHuman(g, data[5], data[6], data[3], data[4], data[8]);
                         break;
                     
                     case 23:
-                        DrawNumImage(g, data_Renamed[3], data_Renamed[4], data_Renamed[5], data_Renamed[6], 0, 2);
+                        DrawNumImage(g, data[3], data[4], data[5], data[6], 0, 2);
                         break;
                     
                     case 24:
-                        int chipI = data_Renamed[1] % 10000 % 100;
-                        int chipJ = data_Renamed[1] % 10000 / 100;
+                        int chipI = data[1] % 10000 % 100;
+                        int chipJ = data[1] % 10000 / 100;
                         Building building = map_.mapchips_[chipJ][chipI].GetBuilding();
                         Human builderHuman = building.human_;
                         // 人入居状態
-                        DrawGauge(g, data_Renamed[5] - 10, data_Renamed[6], 20, builderHuman.power_ * 100 + builderHuman.powerDecimal_, builderHuman.GetPowerMax() * 100, resCom_.seb[RESCOM_SEB_LIFE_GAUGE]);
+                        DrawGauge(g, data[5] - 10, data[6], 20, builderHuman.power_ * 100 + builderHuman.powerDecimal_, builderHuman.GetPowerMax() * 100, resCom_.seb[RESCOM_SEB_LIFE_GAUGE]);
                         if (builderHuman.power_ >= builderHuman.GetPowerMax())
                         {
-                            resCom_.DrawSebAnchor(g, data_Renamed[5], data_Renamed[6] + 2, 25, RESCOM_SEB_EXP_GAUGE);
+                            resCom_.DrawSebAnchor(g, data[5], data[6] + 2, 25, RESCOM_SEB_EXP_GAUGE);
                         }
                         break;
                     
                     case 25:
-                        float x22 = data_Renamed[5];
-                        float y22 = data_Renamed[6];
+                        float x22 = data[5];
+                        float y22 = data[6];
                         float w22 = 20;
                         float h22 = 10;
                         float scale = frmGame_.GetScale() / 100.0f;
@@ -391,7 +391,7 @@ namespace main
                         g.SetRenderMode();
                         break;
                     }
-                if (data_Renamed[9] != 255)
+                if (data[9] != 255)
                 {
                     g.SetRenderMode(0, 255, 0);
                 }
