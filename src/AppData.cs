@@ -40,7 +40,7 @@ namespace main
                 int type = data[0];
                 if (!BitUtil.Check(typeBits, 1 << type))
                     continue;
-                if (data[9] != 255 && paddingRender != false)
+                if (data[9] != 255 && paddingRender)
                 {
                     continue;
                 }
@@ -373,21 +373,21 @@ namespace main
                         break;
                     
                     case 25:
-                        float x22 = data[5];
-                        float y22 = data[6];
-                        float w22 = 20;
-                        float h22 = 10;
+                        float bgX = data[5];
+                        float bgY = data[6];
+                        float bgW = 20;
+                        float bgH = 10;
                         float scale = frmGame_.GetScale() / 100.0f;
-                        y22 -= 5f / scale;
-                        h22 += 5f / scale;
-                        float margine = 2 / scale;
-                        x22 -= margine;
-                        w22 += margine * 2;
-                        y22 -= margine;
-                        h22 += margine * 2;
+                        bgY -= 5f / scale;
+                        bgH += 5f / scale;
+                        float margin = 2 / scale;
+                        bgX -= margin;
+                        bgW += margin * 2;
+                        bgY -= margin;
+                        bgH += margin * 2;
                         g.SetRenderMode(1, 220, 35);
                         g.SetColor(COLOR_SELECT_BG);
-                        g.FillRoundRect(x22, y22, w22, h22, 2);
+                        g.FillRoundRect(bgX, bgY, bgW, bgH, 2);
                         g.SetRenderMode();
                         break;
                     }
