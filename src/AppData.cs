@@ -317,8 +317,7 @@ namespace main
                         break;
                     
                     case 18:
-                        int[] rect = null;
-                        rect = BitUtil.Split(data[5]);
+                        int[] rect = BitUtil.Split(data[5]);
                         int x1 = rect[0];
                         int w1 = rect[1];
                         rect = BitUtil.Split(data[6]);
@@ -540,8 +539,7 @@ namespace main
             {
                 return null;
             }
-            ChipModel newModel = model;
-            return newModel;
+            return model;
         }
         
         /// <summary>
@@ -907,21 +905,21 @@ namespace main
             {
                 return 0;
             }
-            float resPaddingAbs = (float) bririlin.unity.m3d4.util3d.FastMath.Abs(res);
-            int padding = res >= 0 ? 1 : - 1;
-            return ((int) (resPaddingAbs + 0.5f)) * padding;
+            float resAbs = (float) bririlin.unity.m3d4.util3d.FastMath.Abs(res);
+            int sign = res >= 0 ? 1 : - 1;
+            return ((int) (resAbs + 0.5f)) * sign;
         }
         
         public static int RoundFloat(float value)
         {
-            float resPaddingAbs = value;
-            int padding = 1;
-            if (resPaddingAbs < 0)
+            float resAbs = value;
+            int sign = 1;
+            if (resAbs < 0)
             {
-                resPaddingAbs = - resPaddingAbs;
-                padding = - 1;
+                resAbs = - resAbs;
+                sign = - 1;
             }
-            return ((int) (resPaddingAbs + 0.5f)) * padding;
+            return ((int) (resAbs + 0.5f)) * sign;
         }
         
         public static int RandomChoice(int[] ratio)
